@@ -35,9 +35,9 @@ namespace UnityEngine
 
 	public record struct Color(float r, float g, float b, float a = 1f)
 	{
-		public static Color white = new Color(1f, 1f, 1f);
-		public static Color gray = new Color(0.5f, 0.5f, 0.5f);
-		public static Color black = new Color(0f, 0f, 0f);
+		public static Color white => new Color(1f, 1f, 1f);
+		public static Color gray => new Color(0.5f, 0.5f, 0.5f);
+		public static Color black => new Color(0f, 0f, 0f);
 	}
 
 	public record struct Vector3(float x, float y, float z)
