@@ -51,9 +51,20 @@ namespace UnityEngine
 	{
 		static Dictionary<string, string> prefs = new Dictionary<string, string>();
 
-		public static void SetString(string key, string value) { prefs[key] = value; }
-		public static string GetString(string key) { return prefs.TryGetValue(key, out string value) ? value : ""; }
-		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
+		public static void SetString(string key, string value)
+		{
+			prefs[key] = value;
+		}
+
+		public static string GetString(string key)
+		{
+			return prefs.TryGetValue(key, out string value) ? value : "";
+		}
+
+		public static bool HasKey(string key)
+		{
+			return prefs.ContainsKey(key);
+		}
 	}
 
 	// Data files are the game's assembly's embedded resources; art and sound are blank placeholders named by their path.
