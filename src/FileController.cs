@@ -31,8 +31,6 @@ public class FileController : MonoBehaviour
 		BinaryFormatter binaryFormatter = new BinaryFormatter();
 		string serializedObject = PlayerPrefs.GetString(prefKey);
 		MemoryStream memoryStream = new MemoryStream(System.Convert.FromBase64String(serializedObject));
-		var deserializeObject = (T)binaryFormatter.Deserialize(memoryStream);
-		
-		return deserializeObject;
+		return (T)binaryFormatter.Deserialize(memoryStream);
 	}
 }
