@@ -348,7 +348,7 @@ public class ItemController : MonoBehaviour {
 		{
 			if(num < c + Data.EQ_EXP[lv])
 			{
-				return (float)(num - c) / (float)Data.EQ_EXP[lv] * 0.5f + 0.5f;
+				return (float)(num - c) / Data.EQ_EXP[lv] * 0.5f + 0.5f;
 			}
 			c += Data.EQ_EXP[lv];
 		}
