@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Pujia;
 using UnityEngine.UI;
 
-public class iApOnButton : UnityEngine.MonoBehaviour
+public class iApOnButton : MonoBehaviour
 {
 	public static List<Pujia8MapData.PairData> maplist = null;
 
@@ -179,17 +179,17 @@ public class iApOnButton : UnityEngine.MonoBehaviour
 				switch(pair.key)
 				{
 				case "kakin01_b1":
-					if(pair.value.Equals("true", System.StringComparison.OrdinalIgnoreCase))
+					if(pair.value.Equals("true", StringComparison.OrdinalIgnoreCase))
 						OnDisableAds();
 					break;
 
 				case "kakin02_b1":
-					if(pair.value.Equals("true", System.StringComparison.OrdinalIgnoreCase))
+					if(pair.value.Equals("true", StringComparison.OrdinalIgnoreCase))
 						OnSpeedHeal();
 					break;
 
 				case "kakin03_b1":
-					if(pair.value.Equals("true", System.StringComparison.OrdinalIgnoreCase))
+					if(pair.value.Equals("true", StringComparison.OrdinalIgnoreCase))
 						OnSpeedMode();
 					break;
 				}
@@ -202,7 +202,7 @@ public class iApOnButton : UnityEngine.MonoBehaviour
 		Data.ui.KakinButtonOnOFF(false);
 
 		Pujia8PayAndroidBridge.Instance.DoPurchase(new Pujia8Product(id), (Pujia8PayModelOutput obj) => {
-			if(obj.success.Equals("SUCCESS", System.StringComparison.OrdinalIgnoreCase))
+			if(obj.success.Equals("SUCCESS", StringComparison.OrdinalIgnoreCase))
 			{
 				switch(obj.produceid)
 				{
